@@ -1,0 +1,7 @@
+/*
+ * An empty component with no fields or behaviour.
+ */
+using UnityEngine;
+
+public class ReverseWaterPowerScript : MonoBehaviour {
+}
