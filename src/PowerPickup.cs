@@ -21,7 +21,7 @@ public class PowerPickup : MonoBehaviour {
 
         if (powerUp.GetComponent<PowerObjectPlantScript>() != null && renderer.enabled && powerUp.GetComponent<PowerObjectScript>().isInsideHalo()) {
             if (powerUp.collider.bounds.Contains(GameObject.Find("Player").GetComponent<Transform>().transform.position) &&
-            GameObject.Find("Player").GetComponent<CharMoveScript>().charForm == CharMoveScript.CharacterForm.Flying) {
+            GameObject.Find("Player").GetComponent<CharMoveScript>().charForm == CharMoveScript.CharacterForm.Normal) {
                 powerUp.GetComponent<PowerObjectPlantScript>().Activate();
                 GameObject.Find("Player").GetComponent<CharMoveScript>().ChangeForm(CharMoveScript.CharacterForm.Plant);
                 renderer.enabled = false;

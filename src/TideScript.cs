@@ -273,7 +273,7 @@ public class TideScript : MonoBehaviour {
 					if(curFrame > 3 && curFrame < 15)
 					{
 						frontLayer.transform.position += new Vector3(0,tideSpeed*Time.deltaTime,0);
-						if(changedAnimThisTideChange == false && GameObject.FindGameObjectWithTag("Player").GetComponent<CharMoveScript>().charForm == CharForm.sqrl)
+						if(changedAnimThisTideChange == false && GameObject.FindGameObjectWithTag("Player").GetComponent<CharMoveScript>().charForm == CharMoveScript.CharacterForm.Normal)
 						{
 							playerAnim.ChangeAnim(PlayerAnimationScript.animType.Morph);
 							changedAnimThisTideChange = true;
