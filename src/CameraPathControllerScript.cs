@@ -61,7 +61,7 @@ public class CameraPathControllerScript : MonoBehaviour
 			transform.rotation = Quaternion.RotateTowards(transform.rotation, targetRot, rotSpeedCalc * Time.deltaTime);
 			
 			transform.position = new Vector3(transform.position.x, transform.position.y, 0);
-			transform.Translate(Vector3.forward * ((moveSpeedCalc * 0.1f) * Time.deltaTime), Space.World);
+			transform.Translate(Vector3.forward * ((moveSpeedCalc * 0.1f) * Time.deltaTime), Space.Self);
 		}
 		
 		playerAngleMovement = Mathf.PI - GetAngle(new Vector2(transform.position.x, transform.position.y), new Vector2(GameObject.Find("Player").GetComponent<Transform>().transform.position.x, GameObject.Find("Player").GetComponent<Transform>().transform.position.y));
