@@ -141,10 +141,10 @@ float scale = Screen.width/1920.0f;
             if (whichStonesAreTaken.Length > 0) {
                 
                 string NumberToTurnOff;
-                if (whichStonesAreTaken.Length == 1) {
+                if (i == 1) {
                     NumberToTurnOff = "";
                 } else {
-                    NumberToTurnOff = whichStonesAreTaken.Length.ToString();
+                    NumberToTurnOff = i.ToString();
                 }
                 iTween.FadeTo(GameObject.Find("Sky_Sick"+NumberToTurnOff), 0,0);
             }
@@ -341,6 +341,10 @@ float scale = Screen.width/1920.0f;
         LevelFinnished.stonesCollected = _stonesCollected;
         LevelFinnished.shellsTotal = shellTotal;
         LevelFinnished.shellsCollected = _number;
+        LastLevelFinished.stonesTotal = stoneTotal;
+        LastLevelFinished.stonesCollected = _stonesCollected;
+        LastLevelFinished.shellsTotal = shellTotal;
+        LastLevelFinished.shellsCollected = _number;
         string levelString = "Level" + FlagScript.instance.thisLevel.ToString()+"Highscore";
         if (PlayerPrefs.GetInt(levelString) < _number) {
 

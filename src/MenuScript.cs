@@ -776,7 +776,7 @@ public class MenuScript : MonoBehaviour {
 			{
 
 				//VIEW INTRO
-				if(viewIntroIcon.Contains(temp) || viewIntro.Contains(temp))
+				if(viewIntroIcon.Contains(temp) || viewIntro.Contains(temp) || soundIcon.Contains(temp) || sound.Contains(temp))
 				{
 					if(soundIsOn)
 					{

@@ -51,6 +51,8 @@ namespace UnityEngine
 			GUI.color = Color.white;
 			Gizmos.drawn.Clear();
 			AudioListener.volume = 1;
+			Application.isEditor = false;
+			Application.isPlaying = true;
 			Application.loadedLevel = -1;
 			Application.loadedLevelName = string.Empty;
 			Random.rng = new System.Random(1);
