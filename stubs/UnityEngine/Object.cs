@@ -78,7 +78,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 
 		public bool active { get { return activeInHierarchy; } set { activeSelf = value; } }
-		public void SetActive(bool value) { activeSelf = value; }
 		public bool activeInHierarchy { get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
 		internal bool inScene { get { return !destroyed && !transform.root.gameObject.prefab; } }
@@ -270,8 +269,6 @@ namespace UnityEngine
 
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 
@@ -310,7 +307,6 @@ namespace UnityEngine
 		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
 
 		public Transform FindChild(string name) { return children.FirstOrDefault(c => c.name == name && !c.destroyed); }
-		public Transform Find(string name) { return FindChild(name); }
 
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 

@@ -81,7 +81,6 @@ namespace UnityEngine
 		public TransparencySortMode transparencySortMode;
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public float orthographicSize = 5;
-		public bool orthographic = true;
 
 		public static Camera main
 		{
