@@ -130,14 +130,17 @@ namespace UnityEngine
 			building = true;
 			try { scenes[index].Value(); }
 			finally { building = false; }
-			foreach (GameObject g in objects.Skip(first).ToList())
+			AwakeAll(objects.Skip(first).ToList());
+		}
+
+		/// <summary>Awakes the behaviours of those objects that stand active in the scene.</summary>
+		static void AwakeAll(IEnumerable<GameObject> gameObjects)
+		{
+			foreach (GameObject g in gameObjects.Where(g => g.inScene && g.activeInHierarchy))
 			{
 				foreach (MonoBehaviour b in g.components.OfType<MonoBehaviour>().ToList())
 				{
-					if (g.inScene && g.activeInHierarchy && !b.awoken)
-					{
-						Awake(b);
-					}
+					Awake(b);
 				}
 			}
 		}
@@ -289,16 +292,7 @@ namespace UnityEngine
 			}
 			if (!building)
 			{
-				foreach (Transform t in copy.transform.SelfAndDescendants())
-				{
-					foreach (MonoBehaviour b in t.gameObject.components.OfType<MonoBehaviour>().ToList())
-					{
-						if (t.gameObject.activeInHierarchy)
-						{
-							Awake(b);
-						}
-					}
-				}
+				AwakeAll(copy.transform.SelfAndDescendants().Select(t => t.gameObject).ToList());
 			}
 			return copy;
 		}
