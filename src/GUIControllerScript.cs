@@ -182,7 +182,7 @@ float scale = Screen.width/1920.0f;
 
         Shells = GameObject.FindGameObjectsWithTag("Shell");
 
-        if (_positionOfAllShells.Length <= 1) {
+        if (_positionOfAllShells.Length < 1) {
             for (int i = 0; i < Shells.Length; i++) {
                 ShellPositions.Add(Shells[i].transform.position);
             }
@@ -209,6 +209,7 @@ float scale = Screen.width/1920.0f;
                 GameObject newshellBackInBusiness;
                 newshellBackInBusiness = (GameObject)Instantiate(ShellNotTaken, _positionOfAllShells[j], new Quaternion(0, 0, 0, 0));
                 newshellBackInBusiness.transform.eulerAngles = new Vector3(270, 0, 0);
+                newshellBackInBusiness.name = "Shell" + j;
                 newshellBackInBusiness.renderer.material.color = new Color(0.7f, 0.7f, 0.7f, 0.5f);
             }
         }

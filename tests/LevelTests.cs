@@ -253,26 +253,28 @@ public class LevelTests
 	}
 
 	// G5: level 1's shells come back at the saved places (key suffix "1" + 1), the one taken before
-	// greyed; a shell taken is counted and its effect plays its four frames once and is removed.
+	// greyed; the grey shell taken is counted as its own, the untouched one stays not taken; the
+	// shell's effect plays its four frames once and is removed.
 	[Fact]
 	public void ShellsRespawnAtSavedPlacesAndAreCountedWhenTaken()
 	{
 		Game.Reset();
-		PlayerPrefsX.SetVector3Array("ShellPositions11", new[] { new Vector3(1.5f, -0.6f, 0), new Vector3(3, -0.6f, 0) });
+		PlayerPrefsX.SetVector3Array("ShellPositions11", new[] { new Vector3(3, -0.6f, 0), new Vector3(1.5f, -0.6f, 0) });
 		PlayerPrefsX.SetBoolArray("ShellsTaken11", new[] { false, true });
 		Application.LoadLevel("Level1");
 		Play.Frames(2);
 		GameObject[] shells = GameObject.FindGameObjectsWithTag("Shell");
-		Assert.Equal(new[] { "Shell0", "Shell(Clone)" }, shells.Select(s => s.name));
-		Assert.Equal(new Vector3(1.5f, -0.6f, 0), shells[0].transform.position);
-		Assert.Equal(new Vector3(3, -0.6f, 0), shells[1].transform.position);
+		Assert.Equal(new[] { "Shell0", "Shell1" }, shells.Select(s => s.name));
+		Assert.Equal(new Vector3(3, -0.6f, 0), shells[0].transform.position);
+		Assert.Equal(new Vector3(1.5f, -0.6f, 0), shells[1].transform.position);
 		Assert.Equal(Color.white, shells[0].renderer.material.color);
 		Assert.Equal(new Color(0.7f, 0.7f, 0.7f, 0.5f), shells[1].renderer.material.color);
 		GUIControllerScript gui = GameObject.Find("GUIController").GetComponent<GUIControllerScript>();
 		Tap(2);
 		Until(() => GameObject.Find("CollectShellEffect(Clone)") != null, 3);
 		Assert.Equal(1, gui.ShellCount);
-		Assert.True(shells[0] == null);
+		Assert.True(shells[1] == null);
+		Assert.Equal(new[] { false, true }, GUIControllerScript.tempWhichShellsAreTaken);
 		GameObject effect = GameObject.Find("CollectShellEffect(Clone)");
 		Renderer r = effect.renderer;
 		List<string> frames = new List<string>();
@@ -283,6 +285,18 @@ public class LevelTests
 		}
 		Assert.True(effect == null);
 		Assert.Equal(new[] { "01", "02", "03", "04" }, frames);
+	}
+
+	// Rule: a level with one shell remembers it: taken on the first play and saved at the flag, it is grey on the second.
+	[Fact]
+	public void OneShellLevelKeepsItsShellTaken()
+	{
+		LoadWith(() => { GameObject.Find("Shell1").tag = "Untagged"; GameObject.Find("Flag").transform.position = new Vector3(3.2f, -0.6f, 0); });
+		Tap(3.5f);
+		Until(() => PlayerPrefsX.GetBoolArray("ShellsTaken11").SequenceEqual(new[] { true }), 5);
+		Application.LoadLevel("X");
+		Play.Frames(2);
+		Assert.Equal(new Color(0.7f, 0.7f, 0.7f, 0.5f), GameObject.FindGameObjectWithTag("Shell").renderer.material.color);
 	}
 
 	// G6: the path passes a SeedActivator: a seed appears above and zigzags down; the squirrel takes
