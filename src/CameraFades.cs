@@ -28,7 +28,7 @@ public class CameraFades : MonoBehaviour {
 		
 		whiteTexture = new Texture2D(Mathf.RoundToInt(Screen.height * imageRatio), Screen.height);
 		
-		for (int x = 0; x < Screen.width; x++)
+		for (int x = 0; x < whiteTexture.width; x++)
 			for (int y = 0; y < Screen.height; y++)
 				whiteTexture.SetPixel(x, y, Color.white);
 		whiteTexture.Apply();
@@ -63,7 +63,7 @@ public class CameraFades : MonoBehaviour {
 		
 		Texture2D whiteTexture = new Texture2D(Mathf.RoundToInt(Screen.height * imageRatio), Screen.height);
 		
-		for (int x = 0; x < Screen.width; x++)
+		for (int x = 0; x < whiteTexture.width; x++)
 			for (int y = 0; y < Screen.height; y++)
 				whiteTexture.SetPixel(x, y, Color.white);
 		whiteTexture.Apply();

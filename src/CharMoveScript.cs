@@ -1599,7 +1599,7 @@ public class CharMoveScript : MonoBehaviour
         fingerIsDown = false;
         flyingMomentumDir = -flyingMomentumDir;
         flyingMomentum = (flyingMaxSpeed * 0.4f);
-        targetPos = flyingMomentumDir;
+        targetPos = transform.position + flyingMomentumDir;
     }
 
     public void PlayMorphSound()

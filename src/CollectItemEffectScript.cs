@@ -18,7 +18,8 @@ public class CollectItemEffectScript : MonoBehaviour {
 		numFrames = sequence.Length;
 		
 		renderer.material.mainTextureScale = new Vector2(-1, -1);
-		renderer.material.mainTexture = (Texture2D) sequence[currentFrame-1];	
+		if(sequence.Length > 0)
+			renderer.material.mainTexture = (Texture2D) sequence[currentFrame-1];	
 	}
 	
 	void Update() {

@@ -104,7 +104,7 @@ public class GUIControllerScript : MonoBehaviour {
         }
         Time.timeScale = 1; //För att tid typ nollställdes vid nivå 2 efter pausfönstret (som sätter tid(scaler) till noll) ska fungera.
 
-        stoneCount = GameObject.FindGameObjectsWithTag("Stone").Length;
+        stoneCount = GameObject.FindGameObjectsWithTag("Stone").Length + _stonesCollected;
         if (shellParent != null) {
             shellCount = shellParent.GetComponentsInChildren<Transform>().Length - 1;
         } else

@@ -83,7 +83,7 @@ public class MenuScript : MonoBehaviour {
 	public Texture2D[] pearlTextures = new Texture2D[10];
 
 	bool[] unlockedLevels = new bool[10];
-	bool[] pearlUnlocks = new bool[5];
+	bool[] pearlUnlocks = new bool[6];
 	int[,] highscores = new int[10,2];
 	int numberOfLevels = 6;
 
@@ -441,6 +441,8 @@ public class MenuScript : MonoBehaviour {
 			PlayerPrefs.SetInt(tempText + "ShellCount",0);
 		}
 		unlockedLevels = GetUnlockedLevels();
+		pearlUnlocks = new bool[pearlUnlocks.Length];
+		highscores = GetHighscores();
 	}
 
 
@@ -598,7 +600,7 @@ public class MenuScript : MonoBehaviour {
 		if(soundIsOn)
 		{
 			GUI.color = Color.white;
-			if(viewIntroIcon.Contains(Event.current.mousePosition) && mouseIsDown)
+			if(soundIcon.Contains(Event.current.mousePosition) && mouseIsDown)
 			{
 				GUI.color = GuiChangeToColor;
 			}
@@ -608,11 +610,11 @@ public class MenuScript : MonoBehaviour {
 		else
 		{
 			GUI.color = new Color(0.8f,0.8f,0.8f);
-			if(viewIntroIcon.Contains(Event.current.mousePosition) && mouseIsDown)
+			if(soundIcon.Contains(Event.current.mousePosition) && mouseIsDown)
 			{
 				GUI.color = new Color(0.9f,0.9f,0.9f);
 			}
-			GUI.DrawTexture(viewIntroIcon,tex_viewIntroIcon);
+			GUI.DrawTexture(soundIcon,tex_viewIntroIcon);
 		}
 		GUI.Label(sound,soundText, style_menuText);
 		GUI.color = Color.white;
@@ -759,13 +761,13 @@ public class MenuScript : MonoBehaviour {
 				if(levelBack.Contains(temp))
 				{
 					levelNumberStart --;
-					levelNumberStart = Mathf.Clamp(levelNumberStart,1,unlockedLevels.Length-4);
+					levelNumberStart = Mathf.Clamp(levelNumberStart,1,unlockedLevels.Length-3);
 				}
 
 				if(levelNext.Contains(temp))
 				{
 					levelNumberStart ++;
-					levelNumberStart = Mathf.Clamp(levelNumberStart,1,unlockedLevels.Length-4);
+					levelNumberStart = Mathf.Clamp(levelNumberStart,1,unlockedLevels.Length-3);
 				}
 			}
 			else if( menuCondition == 2 ) //LOADING

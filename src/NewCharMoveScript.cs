@@ -11,7 +11,7 @@ public class NewCharMoveScript : MonoBehaviour {
 	bool swipeIsActive;
 	float swipeThresh = 1.2f;
 
-	void FixedUpdate () {	
+	void Update () {	
 	//------------ input part -------------
 		if (Input.GetMouseButtonDown(0))
 		{            

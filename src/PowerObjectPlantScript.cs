@@ -37,7 +37,8 @@ public class PowerObjectPlantScript : PowerObjectScript
 		// but Activate still switches to the grow frames.
 		if (Invisible) 
 		{
-			sequence = TextureLoadController.LoadTexturesFromString(PathName);
+			idleSeq = TextureLoadController.LoadTexturesFromString(PathName);
+			sequence = idleSeq;
 		}
 		numFrames = sequence.Length;
 		if (sequence.Length != 0)
@@ -134,7 +135,8 @@ public class PowerObjectPlantScript : PowerObjectScript
 	
 	/// <summary>
 	/// Shows a new frame every secondsPerFrame seconds. currentFrame is 1-based, so frame n shows
-	/// sequence[n-1], and it wraps back to 1 after numFrames.
+	/// sequence[n-1] (wrapped into a shorter sequence just swapped in), and it wraps back to 1 after
+	/// the sequence's last frame.
 	/// </summary>
 	void Animate()
 	{
@@ -144,9 +146,9 @@ public class PowerObjectPlantScript : PowerObjectScript
 			if (fpsTimer >= secondsPerFrame)
 			{
 				fpsTimer = 0.0f;
-				renderer.material.mainTexture = (Texture2D)sequence[currentFrame - 1];
+				renderer.material.mainTexture = (Texture2D)sequence[(currentFrame - 1) % sequence.Length];
 				currentFrame = currentFrame + 1;
-				if (currentFrame > numFrames){currentFrame = 1;}
+				if (currentFrame > sequence.Length){currentFrame = 1;}
 			}   
 		}
 	}

@@ -93,14 +93,14 @@ public class PowerObjectScript : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// In the editor the centre is recomputed as the position plus haloPointReposition and drawn as
+	/// In the editor the centre is recomputed as the position plus yReposition and haloPointReposition and drawn as
 	/// a green wire sphere with radius haloDistance.
 	/// </summary>
 	void OnDrawGizmos()
 	{
-		if (AreaOfHaloAndEffect != haloPointReposition + transform.position)
+		if (AreaOfHaloAndEffect != haloPointReposition + transform.position + new Vector3(0, yReposition, 0))
 		{
-			AreaOfHaloAndEffect = haloPointReposition + transform.position;
+			AreaOfHaloAndEffect = haloPointReposition + transform.position + new Vector3(0, yReposition, 0);
 		}
 		Gizmos.color = Color.green;
 		

@@ -19,9 +19,9 @@ public class PowerParticleScript : MonoBehaviour {
 		if(target != null){
 			if(transform.position.x > target.transform.position.x){
 				transform.rotation = Quaternion.Euler(0,-90,0);
+			} else {
+				transform.rotation = Quaternion.Euler(0,90,0);
 			}
-		} else {
-			transform.rotation = Quaternion.Euler(0,90,0);
 		}
 		
 		

@@ -33,8 +33,8 @@ public class SeedActivator : MonoBehaviour {
 		if(other.name == "CameraPathController") 
 		{
 			
-			Instantiate(Seed,transform.position + relativeSeedPos,new 
-			            Quaternion(0,0,0,0));
+			Instantiate(Seed,transform.position + relativeSeedPos,
+			            Quaternion.identity);
 			Destroy(this.gameObject);
 		}
 		

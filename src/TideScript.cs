@@ -138,7 +138,8 @@ public class TideScript : MonoBehaviour {
 		if(fixedHeightTide == true)
 		{
 			frontLayer.transform.position = new Vector3(transform.position.x,fixedHeight,fixedDepth);
-			submerseLayer.transform.position = new Vector3(transform.position.x,fixedHeight,fixedDepth);
+			if(submerseLayer != null)
+				submerseLayer.transform.position = new Vector3(transform.position.x,fixedHeight,fixedDepth);
 			backLayer.transform.position = new Vector3(transform.position.x,fixedHeight + backLayerOffset,fixedDepth);
 		}
 		
@@ -166,7 +167,8 @@ public class TideScript : MonoBehaviour {
 		{
 			frontLayer.transform.position = new Vector3(transform.position.x,fixedHeight,fixedDepth);
 			backLayer.transform.position = new Vector3(transform.position.x,fixedHeight + backLayerOffset,fixedDepth);
-			submerseLayer.transform.position = new Vector3(transform.position.x,fixedHeight,fixedDepth);
+			if(submerseLayer != null)
+				submerseLayer.transform.position = new Vector3(transform.position.x,fixedHeight,fixedDepth);
 		}
 		else
 		{
@@ -263,7 +265,7 @@ public class TideScript : MonoBehaviour {
 			{
 
 				//WHEN TIDE IS GOING UP
-				if(frontLayer.transform.position.y < cam.transform.position.y + 
+				if(frontLayer.transform.position.y < (cam != null ? cam.transform : transform).position.y + 
 				   UpHeight + tideObjYModifier)
 				{
 					if(changedAnimThisTideChange == false){
@@ -292,7 +294,7 @@ public class TideScript : MonoBehaviour {
 			//WHEN TIDE IS COMING DOWN
 			if(TideIsUp == false)
 			{
-				if(frontLayer.transform.position.y > cam.transform.position.y + DownHeight
+				if(frontLayer.transform.position.y > (cam != null ? cam.transform : transform).position.y + DownHeight
 				   + tideObjYModifier)
 				{
 					if(changedAnimThisTideChange == false){
@@ -343,7 +345,7 @@ public class TideScript : MonoBehaviour {
 		{
 
 			//WHEN TIDE IS GOING UP
-			if(frontLayer.transform.position.y < cam.transform.position.y + 
+			if(frontLayer.transform.position.y < (cam != null ? cam.transform : transform).position.y + 
 			   tmpHeight + tideObjYModifier)
 			{
 				if(curFrame > 3 && curFrame < 15)
@@ -368,7 +370,7 @@ public class TideScript : MonoBehaviour {
 		//WHEN TIDE IS GOING DOWN
 		else if(tideDirection == false)
 		{
-			if(frontLayer.transform.position.y > cam.transform.position.y + DownHeight
+			if(frontLayer.transform.position.y > (cam != null ? cam.transform : transform).position.y + tmpHeight
 			   + tideObjYModifier)
 			{
 				frontLayer.transform.position -= new Vector3(0,tideSpeed*Time.deltaTime,0);
@@ -380,6 +382,9 @@ public class TideScript : MonoBehaviour {
 						new Vector3(0,tmpHeight + tideObjYModifier,1);
 					
 				}
+			}else
+			{
+				tideChangingMinor = false;
 			}
 		}
 		

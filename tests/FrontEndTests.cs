@@ -115,7 +115,7 @@ public class FrontEndTests
 		Assert.True(Shows("LevelIcon"));
 	}
 
-	// E3: icons and scores from PlayerPrefs, locked ones grey and dead, arrows page, a level loads after 4 s.
+	// E3: icons and scores from PlayerPrefs, locked ones grey and dead, arrows page up to the last level, a level loads after 4 s.
 	[Fact]
 	public void LevelSelectShowsProgressPagesAndLoadsAnUnlockedLevel()
 	{
@@ -135,6 +135,9 @@ public class FrontEndTests
 
 		Click("Next");
 		Assert.Equal(new[] { "2.", "3.", "4.", "5." }, Labels());
+		Click("Next");
+		Assert.Equal(new[] { "3.", "4.", "5.", "6." }, Labels());
+		Click("Back");
 		Play.ClickGui(Icons()[0].rect);
 		Assert.True(Shows("Loading2"));
 		Play.Seconds(3.9f);
@@ -143,15 +146,17 @@ public class FrontEndTests
 		Assert.Equal(3, Application.loadedLevel);
 	}
 
-	// E4: sound off and on, Reset Game, Credits and back, Back to level select.
+	// E4: sound off and on (the icon stays in place), Reset Game, Credits and back, Back to level select.
 	[Fact]
 	public void OptionsToggleSoundResetProgressShowCreditsAndGoBack()
 	{
 		OpenMenu(() => PlayerPrefs.SetInt("Level2", 1));
 		Click("OptionButton");
+		Rect icon = Drawn("SoundIcon")[0].rect;
 		Click("SoundIcon");
 		Assert.Equal(0f, AudioListener.volume);
 		Assert.Contains("Sound Off", Labels());
+		Assert.Equal(icon, Drawn("SoundIcon")[0].rect);
 		Click("SoundIcon");
 		Assert.Equal(0.8f, AudioListener.volume);
 		Assert.Contains("Sound On", Labels());
@@ -166,7 +171,8 @@ public class FrontEndTests
 		Assert.Equal(Color.grey, Icons()[1].color);
 	}
 
-	// E5: the introduction until learnedOfPearls, then the pearls earned; a pearl opens its picture.
+	// E5: the introduction until learnedOfPearls, then the pearls earned (the last level, all shells taken, has none);
+	// a pearl opens its picture.
 	[Fact]
 	public void PearlGalleryIntroducesPearlsThenShowsThoseEarned()
 	{
@@ -181,6 +187,8 @@ public class FrontEndTests
 		PlayerPrefs.SetInt("Level1ShellCount", 2);
 		PlayerPrefs.SetInt("Level2Highscore", 2);
 		PlayerPrefs.SetInt("Level2ShellCount", 2);
+		PlayerPrefs.SetInt("Level6Highscore", 2);
+		PlayerPrefs.SetInt("Level6ShellCount", 2);
 		Application.LoadLevel("MenuScene");
 		Play.Seconds(3.1f);
 		Click("PearlButton");

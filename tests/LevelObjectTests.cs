@@ -371,7 +371,7 @@ public class LevelObjectTests
 		Assert.Equal(2 + 3 * 2 + 2 + 1 + 2 + 1 + 1, Gizmos.drawn.Count);
 	}
 
-	// G17: a click on the squirrel (not on the mask), one on the ground, then a swipe.
+	// G17: a click on the squirrel (not on the mask), one on the ground, then a swipe while paused (no physics steps).
 	[Fact]
 	public void ClimbScriptLogsClickedColliderAndNewCharMoveLogsSwipe()
 	{
@@ -386,6 +386,7 @@ public class LevelObjectTests
 		{
 			Play.Click(Play.OnScreen(player.transform.position));
 			Play.Click(Play.OnScreen(new Vector3(2, -1.2f, 0)));
+			Time.timeScale = 0;
 			Play.Swipe(new Vector2(100, 200), new Vector2(300, 400));
 		}).Split('\n', StringSplitOptions.RemoveEmptyEntries).Select(s => s.Trim()).ToArray();
 		Assert.Equal("Ground", Assert.Single(log, s => !s.StartsWith("swipe")));

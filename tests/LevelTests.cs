@@ -197,11 +197,11 @@ public class LevelTests
 
 	// G4: the path enters a Tide mark: countdown (sound, 3 rings), the tide rises, the squirrel morphs
 	// and flies after the held pointer; the next mark lowers it (ReverseMorph, Fall, landing); a minor
-	// mark (level 3) raises the front layer to -0.65.
+	// mark (level 3) raises the front layer to -0.65, the next (level 0) lowers it to -1.5, where it stays.
 	[Fact]
 	public void TideCountsDownRaisesTheSquirrelToFlyAndLowersIt()
 	{
-		LoadWith(() => { TideMark(0.5f, true, 0); TideMark(3, true, 0); TideMark(5, false, 3); });
+		LoadWith(() => { TideMark(0.5f, true, 0); TideMark(3, true, 0); TideMark(5, false, 3); TideMark(6.5f, false, 0); });
 		TideScript tide = GameObject.Find("TideObj").GetComponent<TideScript>();
 		int rings = 0;
 		for (int i = 0; i < 180; i++)
@@ -225,6 +225,30 @@ public class LevelTests
 		Assert.Equal(new[] { AnimType.Fly, AnimType.ReverseMorph, AnimType.Fall, AnimType.LandJump, AnimType.Idle }, seen);
 		Assert.Equal(-0.65f, Player.transform.position.y, 3);
 		Assert.Equal(-0.65f, GameObject.Find("FrontLayer").transform.position.y, 2);
+		Play.Seconds(0.6f);
+		float back = GameObject.Find("BackLayer").transform.position.y;
+		Play.Seconds(0.2f);
+		Assert.Equal(-1.5f, GameObject.Find("FrontLayer").transform.position.y, 2);
+		Assert.Equal(back, GameObject.Find("BackLayer").transform.position.y, 3);
+	}
+
+	// G4 rules: a fixed tide without the IsSubmersed child still places its layers; a tide without a
+	// camera rises where it stands.
+	[Fact]
+	public void TideRunsWithoutItsSubmersedChildOrCamera()
+	{
+		LoadWith(() =>
+		{
+			TideScript t = GameObject.Find("TideObj").GetComponent<TideScript>();
+			t.fixedHeightTide = true;
+			t.fixedHeight = -1.6f;
+			GameObject.Find("IsSubmersed").transform.parent = null;
+		});
+		Play.Frames(1);
+		Assert.Equal(-1.4f, GameObject.Find("BackLayer").transform.position.y, 3);
+		LoadWith(() => { GameObject.Find("TideObj").GetComponent<TideScript>().cam = null; TideMark(0.5f, true, 0); });
+		Play.Seconds(5.5f);
+		Assert.Equal(0.5f, GameObject.Find("FrontLayer").transform.position.y, 3);
 	}
 
 	// G4: a fixed-height tide stays put when a mark is passed; while the squirrel is inside
@@ -379,8 +403,8 @@ public class LevelTests
 	}
 
 	// G8 (the mend): two stones of three taken, a checkpoint (start flying) touched, a death: the level
-	// restarts at the checkpoint, flying, the path at the nearest waypoint, the two stones hidden and
-	// two skies cleared.
+	// restarts at the checkpoint, flying, the path at the nearest waypoint, the two stones hidden, two
+	// skies cleared, and two stones of three counted.
 	[Fact]
 	public void CheckpointKeepsProgressAndTheRestartStartsThere()
 	{
@@ -413,6 +437,8 @@ public class LevelTests
 		Assert.Null(GameObject.Find("Stone0"));
 		Assert.Null(GameObject.Find("Stone1"));
 		Assert.NotNull(GameObject.Find("Stone2"));
+		GUIControllerScript gui = GameObject.Find("GUIController").GetComponent<GUIControllerScript>();
+		Assert.Equal(new[] { 2, 3 }, new[] { gui.StonesCollected, gui.stoneTotal });
 		Assert.Equal(new[] { 0f, 0f, 1f }, GameObject.FindGameObjectsWithTag("Sky_Sick").Select(s => s.renderer.material.color.a).OrderBy(a => a));
 	}
 

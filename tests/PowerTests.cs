@@ -219,11 +219,16 @@ public class PowerTests
 		Assert.Equal(-0.65f, Player.transform.position.y, 2);
 	}
 
-	// P2 rules: no plant for a squirrel outside its collider or not in normal form; a piece hands Activate and Deactivate to its plant.
+	// P2 rules: no plant for a squirrel outside its collider or not in normal form; a piece hands Activate and Deactivate to its plant,
+	// whose grow frames (here fewer than its idle frames) then play.
 	[Fact]
 	public void PlantNeedsSquirrelInsideInNormalFormAndPiecesActForIt()
 	{
-		Load(() => Plant(0.8f, 6));
+		Load(() =>
+		{
+			Plant(0.8f, 6);
+			GameObject.Find("PowerObjPlant").GetComponent<PowerObjectPlantScript>().PathName = "TestAnims/ShortGrowPlant";
+		});
 		PowerObjectPlantScript plant = GameObject.Find("PowerObjPlant").GetComponent<PowerObjectPlantScript>();
 		Click("PickupPowerObjPlant");
 		Assert.False(plant.activated);
@@ -244,6 +249,7 @@ public class PowerTests
 		piece.Activate();
 		Assert.True(plant.activated);
 		Assert.True(piece.GetComponent<PlantPieceScript>().GrowingUp);
+		Play.Seconds(0.5f);
 	}
 
 	// P3: water: the squirrel swims (sphere collider) after the held pointer under the surface, and walks again when the rings run out.
