@@ -19,7 +19,6 @@ public class PowerObjectPlantScript : PowerObjectScript
 	public bool Invisible = false;
 	private PlantPieceScript curPieceSc;
 	private int currentFrame  = 1;
-	private int numFrames;
 	private float fpsTimer;
 	private List<GameObject> plantPieces = new List<GameObject>();
 	private Object[] sequence;
@@ -40,7 +39,6 @@ public class PowerObjectPlantScript : PowerObjectScript
 			idleSeq = TextureLoadController.LoadTexturesFromString(PathName);
 			sequence = idleSeq;
 		}
-		numFrames = sequence.Length;
 		if (sequence.Length != 0)
 		{
 			renderer.material.mainTexture = (Texture2D)sequence[0];
