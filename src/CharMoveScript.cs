@@ -1197,12 +1197,12 @@ public class CharMoveScript : MonoBehaviour
                     {
                         if (transform.position.y > other.transform.position.y - 0.05f)
                         {
-                            climbObject = other.gameObject as GameObject;
+                            climbObject = other.gameObject;
                         }
                     }
                     else
                     {
-                        climbObject = other.gameObject as GameObject;
+                        climbObject = other.gameObject;
                     }
 
                 }

@@ -234,19 +234,19 @@ public class MenuScript : MonoBehaviour {
 					Debug.Log(currentLoadingLevel);
 					if(currentLoadingLevel == 2)
 					{
-						GUI.DrawTexture(new Rect(0, 0,(float)Screen.width , (float)Screen.height), LoadingScreens[1]);
+						GUI.DrawTexture(new Rect(0, 0,Screen.width , Screen.height), LoadingScreens[1]);
 					}
 					else if(currentLoadingLevel == 3)
 					{
-						GUI.DrawTexture(new Rect(0, 0,(float)Screen.width , (float)Screen.height), LoadingScreens[2]);
+						GUI.DrawTexture(new Rect(0, 0,Screen.width , Screen.height), LoadingScreens[2]);
 					}
 					else if(currentLoadingLevel == 4)
 					{
-						GUI.DrawTexture(new Rect(0, 0,(float)Screen.width , (float)Screen.height), LoadingScreens[3]);
+						GUI.DrawTexture(new Rect(0, 0,Screen.width , Screen.height), LoadingScreens[3]);
 					}
 					else
 					{
-						GUI.DrawTexture(new Rect(0, 0,(float)Screen.width , (float)Screen.height), LoadingScreens[0]);
+						GUI.DrawTexture(new Rect(0, 0,Screen.width , Screen.height), LoadingScreens[0]);
 					}
 					break;
 				case 3:

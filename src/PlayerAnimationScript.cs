@@ -174,7 +174,7 @@ public class PlayerAnimationScript : MonoBehaviour {
 							{
 								ChangeAnim(animType.MorphStone);
 							}
-							else if(gameObject.GetComponent<CharMoveScript>().charForm == default(CharMoveScript.CharacterForm))
+							else if(gameObject.GetComponent<CharMoveScript>().charForm == CharMoveScript.CharacterForm.Normal)
 							{
 								ChangeAnim(animType.Fall);
 							}

@@ -99,7 +99,7 @@ public class PowerObjectPlantScript : PowerObjectScript
 				curPieceSc.GrowingUp = false;
 			}else if (curPieceSc.FullyDown)
 			{
-				GameObject temp = plantPieces[plantPieces.Count - 1] as GameObject;
+				GameObject temp = plantPieces[plantPieces.Count - 1];
 				plantPieces.Remove(temp);
 				Destroy(temp);
 				curPieceSc = null;
