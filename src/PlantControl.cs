@@ -72,8 +72,7 @@ public class PlantControl : MonoBehaviour {
 				// The target is the rest angle minus rotationAmount, plus a random offset of up to
 				// half that amount. With 15, a back leaf lands between rest-22.5 and rest-7.5, and
 				// a front leaf swings the opposite way.
-				float randomnumber = childrenYRotations[i] - rotationAmount + Random.Range(-rotationAmount/2, rotationAmount/2);
-				float fRotationAngle = randomnumber;
+				float fRotationAngle = childrenYRotations[i] - rotationAmount + Random.Range(-rotationAmount/2, rotationAmount/2);
 				// The leaf's index is passed to the callback so RotateBack can find its rest
 				// angle. The callback goes to this object, not to the leaf.
 				iTween.RotateTo(go, iTween.Hash("y", fRotationAngle, "speed", pushTime, "islocal", true, "easetype", ease, "onComplete", "RotateBack", "onCompleteParams", i, "oncompletetarget", gameObject, "delay", 0));
@@ -81,8 +80,7 @@ public class PlantControl : MonoBehaviour {
 			else if(childrenTranforms[i].name == "frontleaf")
 			{
 				GameObject go = childrenTranforms[i].gameObject;
-				float randomnumber = childrenYRotations[i] + rotationAmount + Random.Range(-rotationAmount/2, rotationAmount/2);
-				float fRotationAngle = randomnumber;
+				float fRotationAngle = childrenYRotations[i] + rotationAmount + Random.Range(-rotationAmount/2, rotationAmount/2);
 				iTween.RotateTo(go, iTween.Hash("y", fRotationAngle, "speed", pushTime, "islocal", true, "easetype", ease, "onComplete", "RotateBack", "onCompleteParams", i, "oncompletetarget", gameObject, "delay", 0));
 			}
 		}
@@ -99,15 +97,13 @@ public class PlantControl : MonoBehaviour {
 			if(childrenTranforms[i].name == "backleaf")
 			{
 				GameObject go = childrenTranforms[i].gameObject;
-				float randomnumber = childrenYRotations[i] + rotationAmount + Random.Range(-rotationAmount/2, rotationAmount/2);
-				float fRotationAngle = randomnumber;
+				float fRotationAngle = childrenYRotations[i] + rotationAmount + Random.Range(-rotationAmount/2, rotationAmount/2);
 				iTween.RotateTo(go, iTween.Hash("y", fRotationAngle, "speed", pushTime, "islocal", true, "easetype", ease, "onComplete", "RotateBack", "onCompleteParams", i, "oncompletetarget", gameObject, "delay", 0));
 			}
 			else if(childrenTranforms[i].name == "frontleaf")
 			{
 				GameObject go = childrenTranforms[i].gameObject;
-				float randomnumber = childrenYRotations[i] - rotationAmount + Random.Range(-rotationAmount/2, rotationAmount/2);
-				float fRotationAngle = randomnumber;
+				float fRotationAngle = childrenYRotations[i] - rotationAmount + Random.Range(-rotationAmount/2, rotationAmount/2);
 				iTween.RotateTo(go, iTween.Hash("y", fRotationAngle, "speed", pushTime, "islocal", true, "easetype", ease, "onComplete", "RotateBack", "onCompleteParams", i, "oncompletetarget", gameObject, "delay", 0));
 			}
 		}
