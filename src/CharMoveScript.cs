@@ -1432,15 +1432,15 @@ public class CharMoveScript : MonoBehaviour
         }
     }
 
-    private void SetSlowMotion(bool par1)
+    private void SetSlowMotion(bool enable)
     {
-        if (par1 && controlObj.SeedCount > 0)
+        if (enable && controlObj.SeedCount > 0)
         {
             timeSlowed = true;
             slowMoAudio.StartSlowMo();  //Start audio
             camContr.speed = 1;
         }
-        else if (!par1)
+        else if (!enable)
         {
             slowMoAudio.EndSlowMo();    //Stop audio
             timeSlowed = false;
@@ -1470,11 +1470,11 @@ public class CharMoveScript : MonoBehaviour
                 playerAnim.ChangeAnim(PlayerAnimationScript.animType.MorphSwimmingReverse);
 
                 Destroy(GetComponent<Collider>());
-				CapsuleCollider fff = gameObject.AddComponent<CapsuleCollider>();
-				fff.center = new Vector3(0, 0, 0.65f);
-				fff.radius = 1.27f;
-				fff.height = 0.65f;
-                fff.direction = 2;
+				CapsuleCollider capsule = gameObject.AddComponent<CapsuleCollider>();
+				capsule.center = new Vector3(0, 0, 0.65f);
+				capsule.radius = 1.27f;
+				capsule.height = 0.65f;
+                capsule.direction = 2;
             }
             charForm = CharacterForm.Normal;
             groundMaxRunSpeed = groundMaxRunSpeedDefault;
@@ -1513,9 +1513,9 @@ public class CharMoveScript : MonoBehaviour
                 playerAnim.ChangeAnim(PlayerAnimationScript.animType.MorphSwimming);
 
                 Destroy(GetComponent<Collider>());
-				SphereCollider everything = gameObject.AddComponent<SphereCollider>();
-                everything.center = new Vector3(0, 0, 0.4f);
-                everything.radius = 0.2f;
+				SphereCollider sphere = gameObject.AddComponent<SphereCollider>();
+                sphere.center = new Vector3(0, 0, 0.4f);
+                sphere.radius = 0.2f;
             }
 
             charForm = CharacterForm.Swimming;

@@ -409,9 +409,9 @@ public class TideScript : MonoBehaviour {
 	}
 	
 	//0 is lowest tide, 3 is Higher
-	public void ChangeTideLevel(byte r)
+	public void ChangeTideLevel(byte level)
 	{
-		switch(r)
+		switch(level)
 		{
 		case 0: tmpHeight = -1.5f; Debug.Log ("dsdas");break;
 		case 1: tmpHeight = -1.3f;break;
