@@ -1,7 +1,7 @@
 // The game's scenes, built in code: engine scenes are not part of the project, so each builder
 // makes the objects, names, tags, layers, colliders, prefabs and inspector fields that the scripts
 // look up, with blank textures standing in for the art. Build order: MenuScene, IntroScene,
-// Level1-Level5, LevelFinishedScreen, LastLevelFinished, EndScene.
+// Level1-Level6, LevelFinishedScreen, LastLevelFinished, EndScene.
 using UnityEngine;
 
 public static class Scenes
@@ -13,7 +13,7 @@ public static class Scenes
 	{
 		Host.RegisterScene("MenuScene", Menu);
 		Host.RegisterScene("IntroScene", Intro);
-		for (int n = 1; n <= 5; n++)
+		for (int n = 1; n <= 6; n++)
 		{
 			int level = n;
 			Host.RegisterScene("Level" + n, () => Level(level));
@@ -237,7 +237,7 @@ public static class Scenes
 		FlagScript flagScript = flag.AddComponent<FlagScript>();
 		flagScript.thisLevel = number;
 		flagScript.NextLevel = "Level" + (number + 1);
-		flagScript.finalFlag = number == 5;
+		flagScript.finalFlag = number == 6;
 		flagScript.gotoTarget = Obj("FlagTarget", new Vector3(9, -0.65f, 0)).transform;
 	}
 

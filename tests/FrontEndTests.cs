@@ -115,7 +115,7 @@ public class FrontEndTests
 		Assert.True(Shows("LevelIcon"));
 	}
 
-	// E3: icons and scores from PlayerPrefs, locked ones grey and dead, arrows page up to the last level, a level loads after 4 s.
+	// E3: icons and scores from PlayerPrefs, locked ones grey and dead, arrows page up to the last level, the sixth level loads after 4 s.
 	[Fact]
 	public void LevelSelectShowsProgressPagesAndLoadsAnUnlockedLevel()
 	{
@@ -123,6 +123,7 @@ public class FrontEndTests
 		{
 			PlayerPrefs.SetInt("Level1", 1);
 			PlayerPrefs.SetInt("Level2", 1);
+			PlayerPrefs.SetInt("Level6", 1);
 			PlayerPrefs.SetInt("Level1Highscore", 2);
 			PlayerPrefs.SetInt("Level1ShellCount", 3);
 		});
@@ -138,12 +139,15 @@ public class FrontEndTests
 		Click("Next");
 		Assert.Equal(new[] { "3.", "4.", "5.", "6." }, Labels());
 		Click("Back");
-		Play.ClickGui(Icons()[0].rect);
-		Assert.True(Shows("Loading2"));
+		Assert.Equal(new[] { "2.", "3.", "4.", "5." }, Labels());
+		Click("Next");
+		Play.ClickGui(Icons()[3].rect);
+		Assert.True(Shows("Loading0"));
 		Play.Seconds(3.9f);
 		Assert.Equal(0, Application.loadedLevel);
 		Play.Seconds(0.2f);
-		Assert.Equal(3, Application.loadedLevel);
+		Assert.Equal("Level6", Application.loadedLevelName);
+		Assert.Equal(7, Application.loadedLevel);
 	}
 
 	// E4: sound off and on (the icon stays in place), Reset Game, Credits and back, Back to level select.
@@ -333,7 +337,7 @@ public class FrontEndTests
 	{
 		Open("Final", () => Host.RegisterScene("Final", () =>
 		{
-			Scenes.Level(5, 2);
+			Scenes.Level(6, 2);
 			GameObject.Find("Shell1").active = false;
 			GameObject.Find("Shell0").transform.position = new Vector3(2.5f, 3, 0);
 			GameObject.Find("Stone1").transform.position = new Vector3(5.5f, 3, 0);

@@ -477,20 +477,20 @@ public class LevelTests
 		Assert.Equal(new[] { 1, 2 }, new[] { LevelFinnished.stonesCollected, LevelFinnished.stonesTotal });
 	}
 
-	// G9: the final flag (level 5): the squirrel walks to the flag's target and 3 s later LastLevelFinished loads.
+	// G9: the final flag (level 6): the squirrel walks to the flag's target and 3 s later LastLevelFinished loads.
 	[Fact]
 	public void FinalFlagWalksToItsTargetThenLastLevelFinishedLoads()
 	{
-		Game.Load("Level5");
+		Game.Load("Level6");
 		for (int i = 0; i < 40 && !FlagScript.startCountDown; i++)
 		{
 			Play.Click(new Vector2(816, 200));
 			Play.Seconds(1.5f);
 		}
 		Play.Seconds(2.5f);
-		Assert.Equal("Level5", Application.loadedLevelName);
+		Assert.Equal("Level6", Application.loadedLevelName);
 		Assert.InRange(Player.transform.position.x, 8.9f, 9.05f);
-		Until(() => Application.loadedLevelName != "Level5", 2);
+		Until(() => Application.loadedLevelName != "Level6", 2);
 		Assert.Equal("LastLevelFinished", Application.loadedLevelName);
 	}
 
